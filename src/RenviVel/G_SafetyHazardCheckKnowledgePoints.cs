@@ -1,0 +1,26 @@
+//自动生成该脚本的唯一类型 不要更改此脚本
+//脚本内不生成任何代码 越简洁越好 不然undo会卡死
+//上面的代码不要加comment 最底下的脚本可以加 不怕卡死 不怕占用磁盘
+//这样子就可以不用每次去想存放位置 让unity自动寻找
+using UnityEngine;
+using UnityEngine.UI;
+using Cysharp.Threading.Tasks;
+using RenviVel;
+
+namespace RenviVel
+{
+public static class G_SafetyHazardCheckKnowledgePoints
+{
+    /// <summary>
+    /// 传参 string
+    /// 返回值 void
+    /// </summary>
+	public static void ShowPoints(string arg0)
+    {
+        // The string is forwarded as is; this wrapper does no null or empty check.
+        ListenerFrameComponent.Instance.ExecuteEvent<string>("SafetyHazardCheckKnowledgePoints", "ShowPoints",arg0);
+    }
+    
+
+}
+}
