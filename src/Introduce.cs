@@ -162,8 +162,11 @@ public class Introduce : BaseWindow
             return;
         G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245), ignoreTimeScale: false);
-        // Only records the mode. This handler neither hides the view nor loads a scene.
+        // Records the mode, then loads "Main" behind the load view, as practice mode does.
         RuntimeDataFrameComponent.Instance.operationModel = RuntimeDataFrameComponent.OperationModel.AssessmentMode;
+        V_HideThisView();
+        V_ShowView(typeof(SceneAssetBundleLoad));
+        S_SceneLoad("Main", UnityEngine.SceneManagement.LoadSceneMode.Single);
     }
 
     #endregion

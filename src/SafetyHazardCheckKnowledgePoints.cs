@@ -527,7 +527,15 @@ public class SafetyHazardCheckKnowledgePoints : BaseWindow
         BindUi(ref _fytCloseInteractable,"fyt/fytClose");
         BindUi(ref _fytClosePressableButtonHoloLens2,"fyt/fytClose");
 
-
+        KnowledgePoints["anqd_anqp"] = _anqd_anqp;
+        KnowledgePoints["anqd_aqm"] = _anqd_aqm;
+        KnowledgePoints["anqd_bzx"] = _anqd_bzx;
+        KnowledgePoints["anqd_dl"] = _anqd_dl;
+        KnowledgePoints["anqd_mhq"] = _anqd_mhq;
+        KnowledgePoints["anqd_sd"] = _anqd_sd;
+        KnowledgePoints["anqd_shui"] = _anqd_shui;
+        KnowledgePoints["anqd_xy"] = _anqd_xy;
+        KnowledgePoints["fyt"] = _fyt;
     }
 
     /// <summary>
@@ -538,9 +546,8 @@ public class SafetyHazardCheckKnowledgePoints : BaseWindow
     }
     
     /// <summary>
-    /// Keyed by entity name, and the key must equal the name passed to ShowPoints exactly. Nothing
-    /// in this class fills the dictionary, so ShowPoints only toggles what has been added from
-    /// elsewhere.
+    /// Keyed by entity name, and the key must equal the name passed to ShowPoints exactly. InitView
+    /// fills it with the nine bound panels.
     /// </summary>
     public Dictionary<string, GameObject> KnowledgePoints = new Dictionary<string, GameObject>();
     /// <summary>

@@ -80,6 +80,7 @@ public class ScanQRCodeSceneComponent : SceneComponent
             qrCodesVisualizer.timeBefore =timeBefore;
         }
 
+        Init = true;
     }
 
     [AddListenerEvent]
