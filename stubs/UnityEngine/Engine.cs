@@ -23,6 +23,7 @@ namespace UnityEngine
         private static readonly List<(double due, Action done)> waits = new List<(double, Action)>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static HashSet<(BoxCollider, Collider)> inside = new HashSet<(BoxCollider, Collider)>();
+        private static readonly EngineContext context = new EngineContext();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         internal static double Now => frameCount / (double)FramesPerSecond;
@@ -31,12 +32,15 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
         /// <summary>Starts the player: a clean engine, the first scene, then the
-        /// [RuntimeInitializeOnLoadMethod] methods, as Unity runs them after the first scene loads.</summary>
+        /// [RuntimeInitializeOnLoadMethod] methods of the script assemblies, as Unity runs them after the
+        /// first scene loads.</summary>
         public static void Boot(string firstScene)
         {
             Reset();
             Activate(firstScene, LoadSceneMode.Single);
+            var engine = typeof(Engine).Assembly.GetName().Name;
             var methods = AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => a.GetReferencedAssemblies().Any(r => r.Name == engine))
                 .SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)));
@@ -46,7 +50,11 @@ namespace UnityEngine
         /// <summary>Drops every object, scene, pending load and wait, and the scene events.</summary>
         public static void Reset()
         {
-            foreach (var go in objects) go.destroyed = true;
+            foreach (var go in objects)
+            {
+                go.destroyed = true;
+                foreach (var c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             loads.Clear();
             waits.Clear();
@@ -56,7 +64,7 @@ namespace UnityEngine
             dontDestroy = new Scene("DontDestroyOnLoad");
             SceneManager.ClearEvents();
             Random.source = new System.Random(7);
-            SynchronizationContext.SetSynchronizationContext(new EngineContext());
+            SynchronizationContext.SetSynchronizationContext(context);
         }
 
         /// <summary>Takes an object out of the scene: a prefab, an asset that code instantiates.</summary>
@@ -80,6 +88,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            SynchronizationContext.SetSynchronizationContext(context);
             frameCount++;
             foreach (var op in loads.ToList())
             {
