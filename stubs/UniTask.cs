@@ -47,6 +47,16 @@ namespace Cysharp.Threading.Tasks
 
         internal static UniTask Done() => new UniTask { done = true };
 
+        /// <summary>The async method's state machine, boxed at its first await and resumed from there.</summary>
+        private IAsyncStateMachine machine;
+
+        internal void Resume<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
+            where TAwaiter : INotifyCompletion where TStateMachine : IAsyncStateMachine
+        {
+            machine ??= stateMachine;
+            awaiter.OnCompleted(machine.MoveNext);
+        }
+
         public readonly struct Awaiter : ICriticalNotifyCompletion
         {
             private readonly UniTask task;
@@ -98,7 +108,6 @@ namespace Cysharp.Threading.Tasks
     public struct UniTaskMethodBuilder
     {
         private UniTask task;
-        private IAsyncStateMachine machine;
         public static UniTaskMethodBuilder Create() => new UniTaskMethodBuilder { task = new UniTask() };
         public UniTask Task => task;
         public void Start<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine => stateMachine.MoveNext();
@@ -108,23 +117,16 @@ namespace Cysharp.Threading.Tasks
 
         public void AwaitOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : INotifyCompletion where TStateMachine : IAsyncStateMachine =>
-            awaiter.OnCompleted(Resume(ref stateMachine));
+            task.Resume(ref awaiter, ref stateMachine);
 
         public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : ICriticalNotifyCompletion where TStateMachine : IAsyncStateMachine =>
-            awaiter.UnsafeOnCompleted(Resume(ref stateMachine));
-
-        private Action Resume<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine
-        {
-            machine ??= stateMachine;
-            return machine.MoveNext;
-        }
+            task.Resume(ref awaiter, ref stateMachine);
     }
 
     public struct UniTaskMethodBuilder<T>
     {
         private UniTask<T> task;
-        private IAsyncStateMachine machine;
         public static UniTaskMethodBuilder<T> Create() => new UniTaskMethodBuilder<T> { task = new UniTask<T>() };
         public UniTask<T> Task => task;
         public void Start<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine => stateMachine.MoveNext();
@@ -140,17 +142,11 @@ namespace Cysharp.Threading.Tasks
 
         public void AwaitOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : INotifyCompletion where TStateMachine : IAsyncStateMachine =>
-            awaiter.OnCompleted(Resume(ref stateMachine));
+            task.Resume(ref awaiter, ref stateMachine);
 
         public void AwaitUnsafeOnCompleted<TAwaiter, TStateMachine>(ref TAwaiter awaiter, ref TStateMachine stateMachine)
             where TAwaiter : ICriticalNotifyCompletion where TStateMachine : IAsyncStateMachine =>
-            awaiter.UnsafeOnCompleted(Resume(ref stateMachine));
-
-        private Action Resume<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine
-        {
-            machine ??= stateMachine;
-            return machine.MoveNext;
-        }
+            task.Resume(ref awaiter, ref stateMachine);
     }
 
     public static class UnityAsyncExtensions
