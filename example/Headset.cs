@@ -98,6 +98,11 @@ namespace Example
             }
             var interactable = button.GetComponent<Interactable>();
             var pressable = button.GetComponent<PressableButtonHoloLens2>();
+            if (interactable == null || pressable == null)
+            {
+                Say(path + " is not a button");
+                return;
+            }
             var focus = interactable.InteractableEvents[0].Receiver as InteractableOnFocusReceiver;
             interactable.HasFocus = true;
             focus?.OnFocusOn.Invoke();

@@ -136,6 +136,7 @@ namespace UnityEngine
 
         internal void Awaken()
         {
+            if (Engine.building || scene == null) return;
             foreach (var go in Tree())
             {
                 if (!go.activeInHierarchy) continue;
