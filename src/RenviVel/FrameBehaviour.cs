@@ -71,7 +71,11 @@ namespace RenviVel
         /// </summary>
         public void V_HideView(Type viewType)
         {
-            var window = FindView(viewType);
+            HideView(FindView(viewType));
+        }
+
+        private static void HideView(BaseWindow window)
+        {
             if (window == null || !window.gameObject.activeSelf) return;
             window.gameObject.SetActive(false);
             window.OnViewHide();
@@ -100,7 +104,7 @@ namespace RenviVel
 
         public void V_HideAllView()
         {
-            foreach (var window in FrameRoot.windows.ToList()) V_HideView(window.GetType());
+            foreach (var window in FrameRoot.windows.ToList()) HideView(window);
         }
 
         #endregion

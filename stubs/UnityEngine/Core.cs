@@ -95,7 +95,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy && !Engine.building) c.Awaken();
+            if (activeInHierarchy) c.Awaken();
             return c;
         }
 
@@ -136,7 +136,6 @@ namespace UnityEngine
 
         internal void Awaken()
         {
-            if (Engine.building || scene == null) return;
             foreach (var go in Tree())
             {
                 if (!go.activeInHierarchy) continue;
@@ -194,7 +193,8 @@ namespace UnityEngine
 
         internal void Awaken()
         {
-            if (awoken || destroyed) return;
+            // Not while a scene is being built (Awake follows its build), nor for assets outside a scene.
+            if (awoken || destroyed || Engine.building || gameObject.scene == null) return;
             awoken = true;
             Engine.Send(this, "Awake");
         }
