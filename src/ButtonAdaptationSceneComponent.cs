@@ -75,7 +75,7 @@ public class ButtonAdaptationSceneComponent : SceneComponent
                 await UniTask.NextFrame();
             }
 
-            target.GetComponent<MeshOutline>();
+            target.GetComponent<MeshOutline>().OutlineMaterial = meshOutlineMaterial;
         }
 
 

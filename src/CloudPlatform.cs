@@ -25,7 +25,7 @@ public class CloudPlatform//登录
     /// </summary>
     public static async UniTask<string> SendRequest(string requestJsonData)
     {
-        var request = new UnityWebRequest
+        using var request = new UnityWebRequest
         {
             method = "POST",
             uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(requestJsonData)),
@@ -68,7 +68,7 @@ public class CloudPlatform//登录
 
     public static async UniTask<string> SendRequest(string url, Dictionary<string, string> requestData)
     {
-        var request = new UnityWebRequest
+        using var request = new UnityWebRequest
         {
             method = "POST",
             url = url + DictionaryToString(requestData),
@@ -121,7 +121,7 @@ public class CloudPlatform//登录
     /// <summary>
     /// Builds "?k1=v1&amp;k2=v2" in dictionary order. For example, {a:1, b:2} becomes
     /// "?a=1&amp;b=2". An empty dictionary gives an empty string, so the url is left bare. Values
-    /// are not URL-encoded.
+    /// are URL-encoded.
     /// </summary>
     private static string DictionaryToString(Dictionary<string, string> parameter)
     {
@@ -137,10 +137,11 @@ public class CloudPlatform//登录
                 requestString += "&";
             }
 
-            requestString += $"{item.Key}={item.Value}";
+            requestString += $"{item.Key}={Uri.EscapeDataString(item.Value)}";
         }
 
-        // Regex.Unescape turns backslash escapes in keys or values into their characters.
+        // Regex.Unescape turns backslash escapes in keys into their characters; the encoded values
+        // hold none.
         return Regex.Unescape(requestString);
     }
 }

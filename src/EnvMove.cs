@@ -819,6 +819,7 @@ public class EnvMove : BaseWindow, IQRCode
     }
 
     private Transform env;
+    private bool _moveDataLoaded;
 
     [AddListenerEvent]
     private void ChangeEnvPos()
@@ -883,10 +884,15 @@ public class EnvMove : BaseWindow, IQRCode
         // run this reloads the default values just written.
         envMoveData = JsonUtility.FromJson<EnvMoveData>(FileOperationComponent.GetTextToLoad(DataFrameComponent.Path_DeviceStorage(false), 
             SceneManager.GetActiveScene().name + "EnvMove.json"));
+        _moveDataLoaded = true;
     }
 
     private void MoveDataSave()
     {
+        // Nothing is written before the first scan has loaded the scene's file, so the stored
+        // adjustments are not replaced by unloaded data.
+        if (!_moveDataLoaded)
+            return;
         // This save is not pretty-printed, unlike the first-run file. Both forms are read by
         // JsonUtility.FromJson.
         string json = JsonUtility.ToJson(envMoveData);
@@ -909,8 +915,8 @@ public class EnvMove : BaseWindow, IQRCode
     public override void OnViewHide()
     {
         base.OnViewHide();
-        // Adjustments are written whenever the panel is hidden or destroyed. Edits survive closing
-        // the panel, not only quitting the scene.
+        // Adjustments are written whenever the panel is hidden or destroyed after the first scan.
+        // Edits survive closing the panel, not only quitting the scene.
         MoveDataSave();
     }
 

@@ -42,7 +42,7 @@ public class ExitSure : BaseWindow
 
     private void OnSurePressed()
     {
-        G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
+        G_ButtonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnSureRelease()
@@ -70,7 +70,7 @@ public class ExitSure : BaseWindow
 
     private void OnCancelPressed()
     {
-        G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
+        G_ButtonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     private async void OnCancelRelease()

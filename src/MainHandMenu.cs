@@ -67,7 +67,7 @@ public class MainHandMenu : BaseWindow , IQRCode{
 
     private void OnHazardInvestigationPressed()
     {
-        G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
+        G_ButtonAudioSceneComponent.PlayButtonPressAudio();
     }
     /// <summary>
     /// Release counts only while the button still has focus or touch, so letting go after moving
@@ -159,7 +159,7 @@ public class MainHandMenu : BaseWindow , IQRCode{
 
     private void OnReturnPressed()
     {
-        G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
+        G_ButtonAudioSceneComponent.PlayButtonPressAudio();
     }
 
     /// <summary>
@@ -172,7 +172,7 @@ public class MainHandMenu : BaseWindow , IQRCode{
         {
             return;
         }
-        G_ButtonAudioSceneComponent.PlayButtonPressAudio();
+        G_ButtonAudioSceneComponent.PlayButtonUnPressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
         if (!isScanning)
         {

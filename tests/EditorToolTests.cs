@@ -42,9 +42,10 @@ namespace Tests
             var target = tool.target = new GameObject("hazard");
             var bounds = target.AddComponent<BoxCollider>();
             tool.isDrag = true;
+            tool.meshOutlineMaterial = new Material();
             tool.Assemble();
             Engine.Run(0.1f);
-            Assert.NotNull(target.GetComponent<MeshOutline>());
+            Assert.Same(tool.meshOutlineMaterial, target.GetComponent<MeshOutline>().OutlineMaterial);
             var events = target.GetComponent<Interactable>().InteractableEvents;
             Assert.IsType<InteractableOnTouchReceiver>(Assert.Single(events).Receiver);
             var box = target.GetComponent<BoundingBox>();

@@ -47,8 +47,10 @@ namespace Tests
             Assert.NotNull(Engine.FindExisting(exit.transform, "Sure"));
 
             Do("press Introduce/PracticeMode");
+            Scan();
             var envMove = View<EnvMove>();
             var file = Path.Combine(Application.persistentDataPath, "MainEnvMove.json");
+            File.Delete(file);
             envMove.V_HideView(typeof(EnvMove));
             Assert.False(File.Exists(file));
             envMove.V_ShowView(typeof(EnvMove));

@@ -28,7 +28,9 @@ namespace Tests
                 CloudPlatform.StartExperiment().GetAwaiter().GetResult();
                 var record = RuntimeDataFrameComponent.Instance.recordId;
                 Assert.Equal("1", record);
-                Assert.Equal("steps: 1", CloudPlatform.ExpStep(record, "1", "10", "found", "100").GetAwaiter().GetResult());
+                Assert.Equal("steps: 1, last 1:10:found", CloudPlatform.ExpStep(record, "1", "10", "found", "100").GetAwaiter().GetResult());
+                const string desc = "1号阀门 A&B #2, 见 D:\\记录";
+                Assert.Equal("steps: 2, last 2:10:" + desc, CloudPlatform.ExpStep(record, "2", "10", desc, "100").GetAwaiter().GetResult());
                 Assert.StartsWith("error", CloudPlatform.ExpStep("99", "1", "10", "found", "100").GetAwaiter().GetResult());
             }
             finally

@@ -170,7 +170,7 @@ namespace Tests
             Assert.Equal(env.localPosition.x, saved.posx / 10000f);
             Assert.False(saved.display);
 
-            Do("press MainHandMenu/Return", "press Introduce/PracticeMode");
+            Do("press MainHandMenu/Return", "press Introduce/PracticeMode", "press MainHandMenu/Return", "press Introduce/PracticeMode");
             Scan();
             Assert.Equal(saved.posx / 10000f, Entity("Env").transform.localPosition.x);
             Assert.False(Entity("jingtl_grp").activeSelf);

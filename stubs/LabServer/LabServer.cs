@@ -81,7 +81,7 @@ public class LabServer
             case "/lab-server/onlineexp/expStep.do":
                 if (!records.TryGetValue(query["recordid"] ?? "", out var steps)) return "error: unknown record " + query["recordid"];
                 steps.Add(query["stepnum"] + ":" + query["stepscore"] + ":" + query["stepdesc"]);
-                return "steps: " + steps.Count;
+                return "steps: " + steps.Count + ", last " + steps[^1];
             default:
                 return "error: no such path " + request.Url.AbsolutePath;
         }

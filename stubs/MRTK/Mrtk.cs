@@ -108,6 +108,7 @@ namespace Microsoft.MixedReality.Toolkit.Utilities
     public class MeshOutline : MonoBehaviour
     {
         public float OutlineWidth { get; set; } = 0.01f;
+        public Material OutlineMaterial { get; set; }
     }
 }
 

@@ -18,7 +18,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         private static readonly HttpClient client = new HttpClient();
         private readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -29,6 +29,9 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
+
+        /// <summary>Nothing native is held here: the response was read whole when it was sent.</summary>
+        public void Dispose() { }
 
         /// <summary>Sends at once and hands back a finished operation; a failure leaves the body empty
         /// and sets error, as Unity does.</summary>
